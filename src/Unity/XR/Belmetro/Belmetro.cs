@@ -12,6 +12,7 @@ namespace Unity.XR.Belmetro
 	public enum SxrResult : int
 	{
 		SXR_ERROR_NONE = 0,
+		Success = 0,
 		SXR_ERROR_UNKNOWN = 1,
 		SXR_ERROR_UNSUPPORTED = 2,
 		SXR_ERROR_VRMODE_NOT_INITIALIZED = 3,
@@ -217,6 +218,12 @@ namespace Unity.XR.Belmetro
 		kConnected,
 		kConnecting,
 		kError
+	}
+
+	[StructLayout(LayoutKind.Sequential)]
+	public struct sxrControllerState
+	{
+		public sxrControllerConnectionState connectionState;
 	}
 
 	public enum pxrExtraLatencyMode : int

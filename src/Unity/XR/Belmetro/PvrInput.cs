@@ -31,7 +31,7 @@ namespace Unity.XR.Belmetro
         public static bool IsControllerConnected(PvrController controller)
         {
             // Only the kConnected state counts as connected; every other state returns false.
-            PvrControllerState controllerState = PvrPlugin.pvr_ControllerGetState((Int32)controller, 0);
+            sxrControllerState controllerState = PvrPlugin.pvr_ControllerGetState((Int32)controller, 0);
             if (controllerState.connectionState == sxrControllerConnectionState.kConnected)
             {
                 return true;
