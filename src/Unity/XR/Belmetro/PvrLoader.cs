@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.XR;
 using UnityEngine.XR.Management;
 using UnityEngine.SceneManagement;
@@ -37,6 +38,19 @@ namespace Unity.XR.Belmetro
         {
             PvrLog.LogInfo("Belmetro Mobile XR SDK v1.0.0: start init","PvrUnitySDK");
             InputLayoutLoader.RegisterInputLayouts();
+            SceneManager.sceneLoaded += Recenter;
+
+            PvrSettings settings = PvrSettings.s_Settings;
+            if (settings != null)
+            {
+                PvrPlugin.pvr_SetXRSettings(new BelmetroXRSettings
+                {
+                    StereoRenderingMode = settings.stereoRenderingMode,
+                    colorSpace = QualitySettings.activeColorSpace,
+                    protectedContext = settings.protectedContext
+                });
+                PvrEyeTracking.SetEyeTrackingEnable(settings.eyeTracking);
+            }
 
             CreateSubsystem<XRDisplaySubsystemDescriptor, XRDisplaySubsystem>(s_DisplaySubsystemDescriptors, "Belmetro Display");         
             CreateSubsystem<XRInputSubsystemDescriptor, XRInputSubsystem>(s_InputSubsystemDescriptors, "Belmetro Input" );

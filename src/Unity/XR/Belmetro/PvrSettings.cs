@@ -33,6 +33,16 @@ namespace Unity.XR.Belmetro
         public bool eyeTracking = false;
 
         /// <summary>
+        /// The loaded settings, which PvrLoader hands on to the headset.
+        /// </summary>
+        public static PvrSettings s_Settings;
+
+        public void Awake()
+        {
+            s_Settings = this;
+        }
+
+        /// <summary>
         /// Field default is MultiPass. Values are serialized by position, so reordering members
         /// changes saved assets.
         /// </summary>

@@ -1,0 +1,58 @@
+// The host's part, played for the plug-in: Unity starts XR Management with PvrLoader, loads the
+// scene at build index 1 holding an XR rig, runs a few frames, loses and regains focus, and quits.
+// What it prints is the plug-in's own log.
+using Unity.XR.Belmetro;
+using UnityEngine;
+using UnityEngine.Android;
+using UnityEngine.SceneManagement;
+using UnityEngine.XR.Management;
+
+const float frameTime = 1f / 72f;
+
+// XR Management initializes the loader with the plug-in's settings and starts its subsystems.
+QualitySettings.activeColorSpace = ColorSpace.Linear;
+ScriptableObject.CreateInstance<PvrSettings>().stereoRenderingMode = PvrSettings.StereoRenderingMode.Multiview;
+XRManagerSettings manager = XRGeneralSettings.Instance.Manager;
+manager.TryAddLoader(ScriptableObject.CreateInstance<PvrLoader>());
+manager.InitializeLoaderSync();
+manager.StartSubsystems();
+
+// The scene at build index 1: an XR rig with PvrManager, UserInput and both controllers.
+var rig = new GameObject("XR Rig");
+rig.SetActive(false);
+var pvrManager = rig.AddComponent<PvrManager>();
+pvrManager.foveationLevel = FoveationLevel.Med;
+pvrManager.eyeTracking = true;
+rig.AddComponent<UserInput>();
+foreach (PvrController hand in new[] { PvrController.LeftController, PvrController.RightController })
+{
+    var controller = new GameObject(hand.ToString());
+    controller.transform.SetParent(rig.transform);
+    var models = controller.AddComponent<PvrControllerModelManager>();
+    models.controller = hand;
+    models.crystal = Placeholder("crystal", controller);
+    models.h0 = Placeholder("h0", controller);
+    models.fuji = Placeholder("fuji", controller);
+    controller.AddComponent<Animator>();
+    controller.AddComponent<PvrControllerEffects>().hand = hand;
+}
+rig.SetActive(true);
+SceneManager.LoadScene(1);
+Permission.AnswerRequests(granted: true);
+
+for (int frame = 0; frame < 3; frame++)
+    Host.Frame(frameTime);
+
+Host.SendMessage("OnApplicationFocus", false);
+Host.SendMessage("OnApplicationFocus", true);
+Host.Frame(frameTime);
+Host.SendMessage("OnApplicationQuit");
+
+// A blank placeholder model: a mesh and nothing else.
+static GameObject Placeholder(string name, GameObject controller)
+{
+    var model = new GameObject(name);
+    model.transform.SetParent(controller.transform);
+    model.AddComponent<MeshRenderer>();
+    return model;
+}
