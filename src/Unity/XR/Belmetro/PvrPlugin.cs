@@ -5,9 +5,8 @@ using UnityEngine;
 namespace Unity.XR.Belmetro
 {
     /// <summary>
-    /// Thin managed bridge to the headset's native plugin. The extern declarations are private and
-    /// no public wrapper calls them, so every pvr_ method returns a fixed fallback value and never
-    /// reaches native code.
+    /// Thin managed bridge to the headset's native plugin: each public pvr_ method calls the
+    /// private extern declared for it.
     /// </summary>
     public class PvrPlugin
     {
@@ -63,14 +62,14 @@ namespace Unity.XR.Belmetro
         private static extern float pxrGetSystemPropertyFloat(pxrSystemPropertyType propType);
 
         /// <summary>
-        /// The array is passed by ref, so the native side may replace the managed array, not just
-        /// fill it.
+        /// The array is passed by ref and marshalled back with numArrayValues elements, so the
+        /// native side fills that many values.
         /// </summary>
         [DllImport(PvrDLL, CallingConvention = CallingConvention.Cdecl)]
-        private static extern int pxrGetSystemPropertyFloatArray(pxrSystemPropertyType propType, ref float[] values, int numArrayValues);
+        private static extern int pxrGetSystemPropertyFloatArray(pxrSystemPropertyType propType, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ref float[] values, int numArrayValues);
 
         [DllImport(PvrDLL, CallingConvention = CallingConvention.Cdecl)]
-        private static extern int pxrGetSystemPropertyInt64Array(pxrSystemPropertyType propType, ref int[] values, int numArrayValues);
+        private static extern int pxrGetSystemPropertyInt64Array(pxrSystemPropertyType propType, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ref int[] values, int numArrayValues);
 
         [DllImport(PvrDLL, CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr pxrGetSystemPropertyString(pxrSystemPropertyType propType);
@@ -113,97 +112,89 @@ namespace Unity.XR.Belmetro
         [DllImport(PvrDLL, CallingConvention = CallingConvention.Cdecl)]
         private static extern void pxrSetEyeTrackingEnable(bool enable);
 
-        /// <summary>
-        /// Does nothing; eye tracking is not switched on or off by this call.
-        /// </summary>
         public static void pvr_SetEyeTrackingEnable(bool enable)
         {
+            pxrSetEyeTrackingEnable(enable);
         }
 
-        /// <summary>
-        /// Does nothing; the settings are not forwarded to the native plugin.
-        /// </summary>
         public static void pvr_SetXRSettings(BelmetroXRSettings belmetroXRSettings)
         {
+            pxrSetXRSettings(belmetroXRSettings);
         }
 
         #region Controller
         public static sxrControllerState pvr_ControllerGetState(int controllerHandle, int controllerSpace = 0)
         {
-            // All-default state, so every field is zero, false or null.
-            return default(sxrControllerState);
+            return sxrControllerGetState(controllerHandle, controllerSpace);
         }
 
         public static SxrResult pvr_SetSeeThroughBackground(bool value)
         {
-            // Fallback result: callers must treat this as failure, not success.
-            return SxrResult.SXR_ERROR_UNKNOWN;
+            return pxrSetSeeThroughBackground(value);
         }
 
         public static void pvr_ControllerSendMessage(int controllerHandle, int what, int arg1, int arg2)
         {
+            sxrControllerSendMessage(controllerHandle, what, arg1, arg2);
         }
         #endregion
 
         #region Boundary
         public static bool pvr_IsBoundarySystemEnabled()
         {
-            // Reports the boundary system as off.
-            return false;
+            return sxrIsBoundarySystemEnabled();
         }
         public static void pvr_RequestBoundaryVisible(bool value)
         {
+            sxrForceDisplayBoundarySystem(value);
         }
 
         public static void pvr_SetBoundaryDisable(bool value)
         {
+            sxrEnableBoundarySystem(value);
         }
         #endregion
 
         #region Property
         public static int pvr_GetSystemPropertyInt(pxrSystemPropertyType propType)
         {
-            return 0;
+            return pxrGetSystemPropertyInt(propType);
         }
 
         public static float pvr_GetSystemPropertyFloat(pxrSystemPropertyType propType)
         {
-            return 0f;
+            return pxrGetSystemPropertyFloat(propType);
         }
 
-        /// <summary>
-        /// Returns 0 and leaves the array untouched, so callers should not read values from it.
-        /// </summary>
         public static int pvr_GetSystemPropertyFloatArray(pxrSystemPropertyType propType, ref float[] values, int numArrayValues)
         {
-            return 0;
+            return pxrGetSystemPropertyFloatArray(propType, ref values, numArrayValues);
         }
 
         public static int pvr_GetSystemPropertyInt64Array(pxrSystemPropertyType propType, ref int[] values, int numArrayValues)
         {
-            return 0;
+            return pxrGetSystemPropertyInt64Array(propType, ref values, numArrayValues);
         }
 
 
         public static IntPtr pvr_GetSystemPropertyString(pxrSystemPropertyType propType)
         {
-            // A null pointer; converting it to a managed string yields null.
-            return IntPtr.Zero;
+            return pxrGetSystemPropertyString(propType);
         }
 
         public static void pvr_SetPropertyInt(pxrPropertyType propType, int intVal)
         {
+            pxrSetPropertyInt(propType, intVal);
         }
 
         public static void pvr_SetPropertyFloat(pxrPropertyType propType, float floatVal)
         {
+            pxrSetPropertyFloat(propType, floatVal);
         }
 
-        /// <summary>
-        /// Leaves intVal unchanged, so callers read back whatever they passed in.
-        /// </summary>
         public static void pvr_GetPropertyInt(pxrPropertyType propType, ref int intVal)
         {
+            pxrGetPropertyInt(propType, ref intVal);
         }
 
         #endregion
@@ -212,51 +203,43 @@ namespace Unity.XR.Belmetro
 
         public static IntPtr pvr_GetSDKVersion()
         {
-            // A null pointer; callers must check for IntPtr.Zero before marshalling a version
-            // string.
-            return IntPtr.Zero;
+            return sxrGetVersion();
         }
 
         public static sxrDeviceInfo pvr_GetDeviceInfo()
         {
-            return default(sxrDeviceInfo);
+            return sxrGetDeviceInfo();
         }
 
         public static SxrResult pvr_SetExtraLatencyMode(pxrExtraLatencyMode mode)
         {
-            return SxrResult.SXR_ERROR_UNKNOWN;
+            return pxrSetExtraLatencyMode(mode);
         }
 
         public static SxrResult pvr_GetEyePose(ref sxrEyePoseState pReturnPose, int flag = 0)
         {
-            // The pose passed in is not written, so it keeps its prior contents.
-            return SxrResult.SXR_ERROR_UNKNOWN;
+            return sxrGetEyePose(ref pReturnPose, flag);
         }
 
         public static SxrResult pvr_SetTrackingSpace(pxrTrackingSpace whichSpace)
         {
-            return SxrResult.SXR_ERROR_UNKNOWN;
+            return pxrSetTrackingSpace(whichSpace);
         }
 
         public static float pvr_GetPredictedDisplayTime()
         {
-            // Negative sentinel instead of a real time; callers must not use it in timing
-            // arithmetic.
-            return -1f;
+            return sxrGetPredictedDisplayTime();
         }
         #endregion
 
         public static IntPtr pvr_GetControllerDeviceType()
         {
-            return IntPtr.Zero;
+            return GetControllerDeviceType();
         }
 
-        /// <summary>
-        /// The pointers are neither read nor written here.
-        /// </summary>
         public static SxrResult pvr_GetBoundaryParameters(IntPtr pMinValues, IntPtr pMaxValues, IntPtr pVisibilityRadius)
         {
-            return SxrResult.SXR_ERROR_UNKNOWN;
+            return sxrGetBoundaryParameters(pMinValues, pMaxValues, pVisibilityRadius);
         }
     }
 }
