@@ -96,6 +96,7 @@ namespace Unity.XR.Belmetro
         public override bool Deinitialize()
         {
             PvrLog.LogInfo("start DeinitializeSubsystem", "PvrUnitySDK");
+            SceneManager.sceneLoaded -= Recenter;
 
             // Display is destroyed before input here, which is not the reverse of Start.
             DestroySubsystem<XRDisplaySubsystem>();
