@@ -2,8 +2,12 @@
 // scene at build index 1 holding an XR rig, runs a few frames, loses and regains focus, and quits.
 // What it prints is the plug-in's own log.
 using Unity.XR.Belmetro;
+using Unity.XR.Belmetro.Input;
 using UnityEngine;
 using UnityEngine.Android;
+using UnityEngine.InputSystem;
+using UnityEngine.InputSystem.Layouts;
+using UnityEngine.InputSystem.LowLevel;
 using UnityEngine.SceneManagement;
 using UnityEngine.XR.Management;
 
@@ -40,13 +44,35 @@ rig.SetActive(true);
 SceneManager.LoadScene(1);
 Permission.AnswerRequests(granted: true);
 
-for (int frame = 0; frame < 3; frame++)
-    Host.Frame(frameTime);
+// The headset reports its HMD and both controllers over the XRInput interface.
+InputSystem.AddDevice(Reported("Belmetro HMD"));
+var left = (BelmetroController)InputSystem.AddDevice(Reported("Belmetro Left Hand"));
+var right = (BelmetroController)InputSystem.AddDevice(Reported("Belmetro Right Hand"));
+InputSystem.SetDeviceUsage(left, "LeftHand");
+InputSystem.SetDeviceUsage(right, "RightHand");
+Host.Frame(frameTime);
+
+// The user presses X and A, moves the right stick, squeezes the left grip, pulls the right trigger.
+InputState.Change(left.primaryButton, 1f);
+InputState.Change(right.primaryButton, 1f);
+InputState.Change(right.thumbstick, new Vector2(0.5f, -0.25f));
+Host.Frame(frameTime);
+InputState.Change(left.primaryButton, 0f);
+InputState.Change(right.primaryButton, 0f);
+InputState.Change(right.thumbstick, new Vector2(0f, 0f));
+InputState.Change(left.grip, 0.6f);
+InputState.Change(right.trigger, 0.9f);
+Host.Frame(frameTime);
 
 Host.SendMessage("OnApplicationFocus", false);
 Host.SendMessage("OnApplicationFocus", true);
 Host.Frame(frameTime);
 Host.SendMessage("OnApplicationQuit");
+
+static InputDeviceDescription Reported(string product)
+{
+    return new InputDeviceDescription { interfaceName = "XRInput", product = product };
+}
 
 // A blank placeholder model: a mesh and nothing else.
 static GameObject Placeholder(string name, GameObject controller)
