@@ -1,6 +1,7 @@
-// The host's part, played for the plug-in: Unity starts XR Management with PvrLoader, loads the
-// scene at build index 1 holding an XR rig, runs a few frames, loses and regains focus, and quits.
-// What it prints is the plug-in's own log.
+// The host's part, played for the plug-in: Unity starts XR Management with PvrLoader, the headset
+// reports its devices, the scene at build index 1 loads with an XR rig, a few frames run with some
+// input, focus is lost and regained, and the app quits. What it prints is the plug-in's own log.
+using BelmetroXRPlugin;
 using Unity.XR.Belmetro;
 using Unity.XR.Belmetro.Input;
 using UnityEngine;
@@ -9,6 +10,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Layouts;
 using UnityEngine.InputSystem.LowLevel;
 using UnityEngine.SceneManagement;
+using UnityEngine.XR;
 using UnityEngine.XR.Management;
 
 const float frameTime = 1f / 72f;
@@ -20,6 +22,14 @@ XRManagerSettings manager = XRGeneralSettings.Instance.Manager;
 manager.TryAddLoader(ScriptableObject.CreateInstance<PvrLoader>());
 manager.InitializeLoaderSync();
 manager.StartSubsystems();
+
+// The headset reports its controllers' types and its XR devices: the head and both hands, tracked.
+Headset.SetControllerTypes(PvrControllerType.H0, PvrControllerType.F1C);
+var head = InputDevices.Add("Belmetro HMD", XRNode.Head, InputDeviceCharacteristics.HeadMounted | InputDeviceCharacteristics.EyeTracking | InputDeviceCharacteristics.TrackedDevice);
+var leftHand = InputDevices.Add("Belmetro Left Hand", XRNode.LeftHand, InputDeviceCharacteristics.Controller | InputDeviceCharacteristics.Left | InputDeviceCharacteristics.TrackedDevice);
+var rightHand = InputDevices.Add("Belmetro Right Hand", XRNode.RightHand, InputDeviceCharacteristics.Controller | InputDeviceCharacteristics.Right | InputDeviceCharacteristics.TrackedDevice);
+foreach (var device in new[] { head, leftHand, rightHand })
+    InputDevices.SetTracked(device, true);
 
 // The scene at build index 1: an XR rig with PvrManager, UserInput and both controllers.
 var rig = new GameObject("XR Rig");
@@ -62,6 +72,14 @@ InputState.Change(right.primaryButton, 0f);
 InputState.Change(right.thumbstick, new Vector2(0f, 0f));
 InputState.Change(left.grip, 0.6f);
 InputState.Change(right.trigger, 0.9f);
+InputDevices.SetFeatureValue(leftHand, CommonUsages.grip, 0.6f);
+InputDevices.SetFeatureValue(rightHand, CommonUsages.trigger, 0.9f);
+Host.Frame(frameTime);
+
+// The right controller loses tracking, so its model's mesh hides, and regains it.
+InputDevices.SetTracked(rightHand, false);
+Host.Frame(frameTime);
+InputDevices.SetTracked(rightHand, true);
 Host.Frame(frameTime);
 
 Host.SendMessage("OnApplicationFocus", false);
