@@ -59,10 +59,8 @@ namespace UnityEngine.InputSystem
         internal readonly List<InputControl> m_Children = new List<InputControl>();
 
         public string name { get; internal set; }
-        public string layout { get; internal set; }
         public IReadOnlyList<string> aliases { get; internal set; } = new string[0];
         public InputDevice device { get; internal set; }
-        public IReadOnlyList<InputControl> children { get { return m_Children; } }
         public abstract Type valueType { get; }
 
         internal abstract object ReadValueAsObject();
@@ -94,7 +92,6 @@ namespace UnityEngine.InputSystem
     {
         internal TValue m_Value;
 
-        public TValue ReadValue() { return m_Value; }
         public override Type valueType { get { return typeof(TValue); } }
         internal override object ReadValueAsObject() { return m_Value; }
 
@@ -115,8 +112,6 @@ namespace UnityEngine.InputSystem
     {
         internal readonly List<string> m_Usages = new List<string>();
 
-        public InputDeviceDescription description { get; internal set; }
-        public IReadOnlyList<string> usages { get { return m_Usages; } }
         public override Type valueType { get { return typeof(byte[]); } }
         internal override object ReadValueAsObject() { return null; }
         internal override float EvaluateMagnitude() { return 0f; }
@@ -126,10 +121,7 @@ namespace UnityEngine.InputSystem
     {
         static readonly List<KeyValuePair<string, Type>> s_Layouts = new List<KeyValuePair<string, Type>>();
         static readonly Dictionary<string, InputDeviceMatcher> s_Matchers = new Dictionary<string, InputDeviceMatcher>();
-        static readonly List<InputDevice> s_Devices = new List<InputDevice>();
         internal static readonly List<InputAction> s_EnabledActions = new List<InputAction>();
-
-        public static IReadOnlyList<InputDevice> devices { get { return s_Devices; } }
 
         /// <summary>Registers the type as a layout, named after it unless a name is given; again replaces.</summary>
         public static void RegisterLayout<T>(string name = null, InputDeviceMatcher? matches = null) where T : InputControl
@@ -151,8 +143,7 @@ namespace UnityEngine.InputSystem
                 throw new ArgumentException($"Cannot find layout matching device description '{description.interfaceName}' '{description.product}'", nameof(description));
 
             var device = (InputDevice)Activator.CreateInstance(layout.Value, true);
-            device.name = device.layout = layout.Key;
-            device.description = description;
+            device.name = layout.Key;
             device.device = device;
             foreach (var property in layout.Value.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -161,13 +152,11 @@ namespace UnityEngine.InputSystem
                     continue;
                 var control = (InputControl)Activator.CreateInstance(property.PropertyType, true);
                 control.name = attribute.name ?? property.Name;
-                control.layout = property.PropertyType.Name;
                 control.aliases = attribute.aliases ?? new string[0];
                 control.device = device;
                 device.m_Children.Add(control);
             }
             device.RunFinishSetup();
-            s_Devices.Add(device);
             return device;
         }
 
@@ -224,7 +213,7 @@ namespace UnityEngine.InputSystem
             if (!enabled)
                 return;
             if (phase != InputActionPhase.Waiting)
-                canceled?.Invoke(new CallbackContext(this, null, InputActionPhase.Canceled));
+                canceled?.Invoke(new CallbackContext(this, null));
             phase = InputActionPhase.Disabled;
             InputSystem.s_EnabledActions.Remove(this);
         }
@@ -239,7 +228,7 @@ namespace UnityEngine.InputSystem
             bool layout = false;
             for (var type = device.GetType(); type != null; type = type.BaseType)
                 layout |= string.Equals(type.Name, match.Groups[1].Value, StringComparison.OrdinalIgnoreCase);
-            bool usage = !match.Groups[2].Success || device.usages.Any(u => string.Equals(u, match.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
+            bool usage = !match.Groups[2].Success || device.m_Usages.Any(u => string.Equals(u, match.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
             return layout && usage && control.Answers(match.Groups[3].Value);
         }
 
@@ -254,33 +243,31 @@ namespace UnityEngine.InputSystem
             if (actuated && phase == InputActionPhase.Waiting)
             {
                 phase = InputActionPhase.Started;
-                started?.Invoke(new CallbackContext(this, control, phase));
+                started?.Invoke(new CallbackContext(this, control));
                 phase = InputActionPhase.Performed;
-                performed?.Invoke(new CallbackContext(this, control, phase));
+                performed?.Invoke(new CallbackContext(this, control));
             }
             else if (actuated && type == InputActionType.Value)
             {
-                performed?.Invoke(new CallbackContext(this, control, InputActionPhase.Performed));
+                performed?.Invoke(new CallbackContext(this, control));
             }
             else if (!actuated && phase != InputActionPhase.Waiting)
             {
                 phase = InputActionPhase.Waiting;
-                canceled?.Invoke(new CallbackContext(this, control, InputActionPhase.Canceled));
+                canceled?.Invoke(new CallbackContext(this, control));
             }
         }
 
         public struct CallbackContext
         {
-            internal CallbackContext(InputAction action, InputControl control, InputActionPhase phase)
+            internal CallbackContext(InputAction action, InputControl control)
             {
                 this.action = action;
                 this.control = control;
-                this.phase = phase;
             }
 
             public InputAction action { get; }
             public InputControl control { get; }
-            public InputActionPhase phase { get; }
 
             /// <summary>The control's value; throws when TValue isn't its value type.</summary>
             public TValue ReadValue<TValue>() where TValue : struct
@@ -301,7 +288,6 @@ namespace UnityEngine.InputSystem
         public InputActionMap(string name = null) { this.name = name; }
 
         public string name { get; }
-        public IReadOnlyList<InputAction> actions { get { return m_Actions; } }
 
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value, string binding = null)
         {

@@ -134,8 +134,6 @@ namespace UnityEngine.XR
         }
 
         public bool isValid { get { return record != null; } }
-        public string name { get { return record?.name; } }
-        public InputDeviceCharacteristics characteristics { get { return record?.characteristics ?? InputDeviceCharacteristics.None; } }
 
         public bool TryGetFeatureValue(InputFeatureUsage<bool> usage, out bool value) { return TryGet(usage.name, out value); }
         public bool TryGetFeatureValue(InputFeatureUsage<float> usage, out float value) { return TryGet(usage.name, out value); }

@@ -68,9 +68,7 @@ namespace UnityEngine.XR.Management
     {
         readonly List<XRLoader> m_Loaders = new List<XRLoader>();
 
-        public IReadOnlyList<XRLoader> loaders { get { return m_Loaders; } }
         public XRLoader activeLoader { get; private set; }
-        public bool isInitializationComplete { get { return activeLoader != null; } }
 
         public bool TryAddLoader(XRLoader loader)
         {
