@@ -58,11 +58,11 @@ namespace Belmetro.Tests
         }
 
         [Fact]
-        public void BoundaryWithoutParametersWarns()
+        public void BoundaryWithoutParametersWarnsAndGivesNoCorners()
         {
             using (var log = new LogCapture())
             {
-                PvrBoundary.GetGeometry(BoundaryType.PlayArea);
+                Assert.Empty(PvrBoundary.GetGeometry(BoundaryType.PlayArea));
 
                 Assert.True(log.Has("[PvrUnitySDK]Get Boundary Parameters Failed, code: SXR_ERROR_UNSUPPORTED", LogType.Warning));
             }

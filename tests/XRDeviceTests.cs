@@ -72,6 +72,12 @@ namespace Belmetro.Tests
                 InputDevices.SetTracked(hand, true);
                 Host.Frame(0.1f);
                 Assert.True(mesh.enabled);
+
+                InputDevices.Remove(hand);
+                hand = xr.Report("Belmetro Right Hand", XRNode.RightHand, RightController);
+                InputDevices.SetFeatureValue(hand, CommonUsages.trigger, 0.25f);
+                Host.Frame(0.1f);
+                Assert.Equal(0.25f, animator.GetFloat("Trigger"));
             }
         }
 

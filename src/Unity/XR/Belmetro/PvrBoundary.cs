@@ -105,11 +105,11 @@ namespace Unity.XR.Belmetro
                 // The play area is returned as two corner points, not as the full list of triangle
                 // vertices.
                 targetArray = new Vector3[2];
-                // On failure only a warning is logged, and corners are still built from whatever
-                // the buffers held.
+                // On failure a warning is logged and no corners are returned.
                 if (result != SxrResult.Success)
                 {
                     PvrLog.LogWarning("Get Boundary Parameters Failed, code: " + result.ToString(), "PvrUnitySDK");
+                    return new Vector3[0];
                 }
                 // The z values are taken crosswise and negated. For example, if FloatArray0 z is 1
                 // and FloatArray1 z is 2, the corners get z = -2 and z = -1.

@@ -39,14 +39,18 @@ namespace Unity.XR.Belmetro
                 default:
                     break;
             }
-            // The device is looked up once; if the controller connects later, this handle is not
-            // refreshed and its reads fail.
+            // Looked up again in Update while the handle is invalid, so a controller that connects
+            // later is read too.
             device = InputDevices.GetDeviceAtXRNode(node);
         }
 
         // Update is called once per frame
         void Update()
         {
+            if (!device.isValid)
+            {
+                device = InputDevices.GetDeviceAtXRNode(node);
+            }
             // Reads the inputs before animating, so the Animator gets this frame's values.
             GetButtonState(node);
             ChangeKeyEffects();

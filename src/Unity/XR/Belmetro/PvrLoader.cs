@@ -55,8 +55,8 @@ namespace Unity.XR.Belmetro
             CreateSubsystem<XRDisplaySubsystemDescriptor, XRDisplaySubsystem>(s_DisplaySubsystemDescriptors, "Belmetro Display");         
             CreateSubsystem<XRInputSubsystemDescriptor, XRInputSubsystem>(s_InputSubsystemDescriptors, "Belmetro Input" );
 
-            // Missing subsystems are only logged at info level. The method still returns true, so
-            // XR Management treats the loader as initialized.
+            // Missing subsystems are logged at info level, and the method returns false, so XR
+            // Management does not keep this loader.
             if(displaySubsystem == null || inputSubsystem == null)
             {
                 PvrLog.LogInfo("Unable to start Belmetro XR Plugin.", "PvrUnitySDK");
@@ -71,7 +71,7 @@ namespace Unity.XR.Belmetro
             {
                 PvrLog.LogInfo("Failed to load input subsystem.", "PvrUnitySDK");
             }
-            return true;
+            return displaySubsystem != null && inputSubsystem != null;
         }
 
         public override bool Start()
